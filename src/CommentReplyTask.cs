@@ -65,12 +65,12 @@ namespace BackgroundTaskComponent
                 try
                 {
                     var url = new Uri("https://comments.example/client/main/add_comment.php");
-                    var filter = new Windows.Web.Http.Filters.HttpBaseProtocolFilter();
+                    using var filter = new Windows.Web.Http.Filters.HttpBaseProtocolFilter();
                     // Reading MostRecent and writing NoCache stop the HTTP cache from answering or
                     // storing this request.
                     filter.CacheControl.ReadBehavior = Windows.Web.Http.Filters.HttpCacheReadBehavior.MostRecent;
                     filter.CacheControl.WriteBehavior = Windows.Web.Http.Filters.HttpCacheWriteBehavior.NoCache;
-                    var http = new Windows.Web.Http.HttpClient(filter);
+                    using var http = new Windows.Web.Http.HttpClient(filter);
                     var requestValues = new System.Collections.Generic.Dictionary<string, string>();
                     // auth_code joins id and password with "::", so "42" and "pw" give "42::pw".
                     requestValues.Add("auth_code", userid + "::" + userpass);
@@ -82,7 +82,7 @@ namespace BackgroundTaskComponent
                         requestValues.Add("parent_cid", replyto);
                     requestValues.Add("device", WPseven.DeviceTypeHelper.GetDeviceTypeString());
                     var v = new Windows.Web.Http.HttpFormUrlEncodedContent(requestValues);
-                    var result = await http.PostAsync(url, v);
+                    using var result = await http.PostAsync(url, v);
                     // Only a 200 or 304 response has its body parsed as a CommentResponse JSON
                     // object.
                     if (result.StatusCode == Windows.Web.Http.HttpStatusCode.Ok || result.StatusCode == Windows.Web.Http.HttpStatusCode.NotModified)

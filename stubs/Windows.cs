@@ -1,5 +1,5 @@
 // Stand-ins for the Windows Runtime members that the task and WPseven.cs call, and for
-// Microsoft.QueryStringDotNET. HttpClient posts to STUBS_HTTP_BASE, keeping the path.
+// Microsoft.QueryStringDotNET. HttpClient posts to STUBS_HTTP_BASE.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -73,13 +73,14 @@ namespace Windows.Web.Http
 {
     public enum HttpStatusCode { Ok = 200, NotModified = 304 }
 
-    public sealed record HttpResponseMessage(HttpStatusCode StatusCode, string Content);
+    public sealed record HttpResponseMessage(HttpStatusCode StatusCode, string Content) : IDisposable { public void Dispose() { } }
 
     public sealed class HttpFormUrlEncodedContent(IEnumerable<KeyValuePair<string, string>> content)
         : global::System.Net.Http.FormUrlEncodedContent(content);
 
-    public sealed class HttpClient
+    public sealed class HttpClient : IDisposable
     {
+        public void Dispose() { }
         private static readonly global::System.Net.Http.HttpClient http = new();
         public HttpClient(Filters.HttpBaseProtocolFilter filter) { }
 
@@ -103,8 +104,9 @@ namespace Windows.Web.Http.Filters
         public HttpCacheWriteBehavior WriteBehavior { get; set; }
     }
 
-    public sealed class HttpBaseProtocolFilter
+    public sealed class HttpBaseProtocolFilter : IDisposable
     {
+        public void Dispose() { }
         public HttpCacheControl CacheControl { get; } = new();
     }
 }
