@@ -22,9 +22,8 @@ namespace BackgroundTaskComponent
             var deferral = taskInstance.GetDeferral();
             try
             {
-                if (taskInstance.TriggerDetails is ToastNotificationActionTriggerDetail)
+                if (taskInstance.TriggerDetails is ToastNotificationActionTriggerDetail details)
                 {
-                    var details = taskInstance.TriggerDetails as ToastNotificationActionTriggerDetail;
                     var args = QueryString.Parse(details.Argument);
                     // Both ids must be non-empty; a toast without them is ignored.
                     if (!string.IsNullOrEmpty(args["commentid"]) && !string.IsNullOrEmpty(args["postid"]))
