@@ -46,7 +46,7 @@ namespace BackgroundTaskComponent
                 // Both UserID and UserPassword must be stored; if either is absent the method
                 // returns without sending.
                 if (WPseven.UserSettings.Contains("UserID"))
-                    userid = (WPseven.UserSettings.GetValue("UserID")).ToString();
+                    userid = WPseven.UserSettings.GetValue("UserID").ToString();
                 else return;
                 string userpass = string.Empty;
                 if (WPseven.UserSettings.Contains("UserPassword"))
