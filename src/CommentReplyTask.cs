@@ -80,8 +80,7 @@ namespace BackgroundTaskComponent
                     if (!string.IsNullOrEmpty(replyto))
                         requestValues.Add("parent_cid", replyto);
                     requestValues.Add("device", WPseven.DeviceTypeHelper.GetDeviceTypeString());
-                    var v = new Windows.Web.Http.HttpFormUrlEncodedContent(requestValues);
-                    using var result = await http.PostAsync(url, v);
+                    using var result = await http.PostAsync(url, new Windows.Web.Http.HttpFormUrlEncodedContent(requestValues));
                     // Only a 200 or 304 response has its body parsed as a CommentResponse JSON
                     // object.
                     if (result.StatusCode == Windows.Web.Http.HttpStatusCode.Ok || result.StatusCode == Windows.Web.Http.HttpStatusCode.NotModified)
