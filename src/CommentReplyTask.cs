@@ -85,9 +85,9 @@ namespace BackgroundTaskComponent
                     // object.
                     if (result.StatusCode == Windows.Web.Http.HttpStatusCode.Ok || result.StatusCode == Windows.Web.Http.HttpStatusCode.NotModified)
                     {
-                        WPseven.Data.CommentResponse outcommentsresult =
+                        WPseven.Data.CommentResponse commentResponse =
                             Newtonsoft.Json.JsonConvert.DeserializeObject<WPseven.Data.CommentResponse>(result.Content.ToString());
-                        var code = outcommentsresult.code;
+                        var code = commentResponse.code;
                     }
 
                 }
